@@ -1,0 +1,72 @@
+using UnityEngine;
+
+/// <summary>
+/// Follows the player with a fixed offset, moving only once the player is at least
+/// movementThreshold away on X or Z.
+/// </summary>
+public class CameraController : MonoBehaviour
+{
+    public GameObject player;
+    private float xDistanceDeadZone;
+    private float zDistanceDeadZone;
+    private Rect rect;
+    private Vector3 tempPlayerPos;
+    public float speed = 50.0F;
+
+    private float movementThreshold = 1.0f;
+
+    private Vector3 offset;
+
+    void Start()
+    {
+        // The offset is taken from the scene setup, so the starting framing is kept.
+        offset = transform.position - player.transform.position;
+    }
+
+    void Update()
+    {
+
+        // Absolute distance per axis, measured between the camera and the player, not the offset
+        // target.
+        if (player.transform.position.x > transform.position.x)
+        {
+            xDistanceDeadZone = player.transform.position.x - transform.position.x;
+        }
+
+        else
+        {
+            xDistanceDeadZone = transform.position.x - player.transform.position.x;
+        }
+
+
+        if (player.transform.position.z > transform.position.z)
+        {
+            zDistanceDeadZone = player.transform.position.z - transform.position.z;
+        }
+        else
+        {
+            zDistanceDeadZone = transform.position.z - player.transform.position.z;
+        }
+
+
+        if (xDistanceDeadZone >= movementThreshold || zDistanceDeadZone >= movementThreshold)
+        {
+            // Used as the lerp factor; speed 50 at 60 fps gives about 0.83, and values of 1 or
+            // more snap straight to the target.
+            var dirToMove = speed * Time.deltaTime;
+            var targetPos = offset + player.transform.position;
+
+            // Compares the player to the camera itself, so with a nonzero offset this snap rarely
+            // fires.
+            if (Vector3.Distance(player.transform.position, transform.position) < 1.0f)
+            {
+                transform.position = targetPos;
+            }
+            else
+            {
+                transform.position =
+                    Vector3.Lerp(transform.position, targetPos, dirToMove);
+            }
+        }
+    }
+}
