@@ -62,7 +62,11 @@ public class GameManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-
+        // One game hour passes every realSecondsInHour seconds; the bars go south over their
+        // consume speeds.
+        GlobalTime.time = Mathf.Max(GlobalTime.time - Time.deltaTime / realSecondsInHour, 0);
+        GlobalTime.foodModifier = Mathf.Min(GlobalTime.foodModifier + Time.deltaTime / defaultFoodConsumeSpeed, 1);
+        GlobalTime.drinkModifier = Mathf.Min(GlobalTime.drinkModifier + Time.deltaTime / defaultDrinkConsumeSpeed, 1);
     }
 
     /// <summary>

@@ -11,7 +11,7 @@ public class Inventory : MonoBehaviour
     public int WeightLimit = 100;
     public int SlotCount = 10;
 
-    private GameObject gui;
+    protected GameObject gui;
 
     public virtual void Start()
     {
@@ -61,6 +61,9 @@ public class Inventory : MonoBehaviour
                 // Copies the registry asset so stack changes do not alter the shared definition.
                 var item = Instantiate(regItem);
                 item.Stack = 0;
+                // Added before filling, so HasPlace counts the units already stacked; added even
+                // when nothing fits, which leaves an entry with Stack 0.
+                InventoryItems.Add(item);
                 for (int i = 0; i < count; i++)
                 {
                     if (HasPlace(item.Weight))
@@ -69,9 +72,6 @@ public class Inventory : MonoBehaviour
                         remaining--;
                     }
                 }
-
-                // Added even when nothing fit, which leaves an entry with Stack 0.
-                InventoryItems.Add(item);
 
                 return remaining;
             }
