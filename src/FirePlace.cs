@@ -18,8 +18,9 @@ public class FirePlace : InteractableItem
 
     public NavMeshObstacle obstacle;
     
-    void Start()
+    public override void Start()
     {
+        base.Start();
         obstacle.enabled = false;
     }
 

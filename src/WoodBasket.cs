@@ -11,8 +11,9 @@ public class WoodBasket : InteractableItem
     public GameObject ghost, basket;
 
     // Start is called before the first frame update
-    void Start()
+    public override void Start()
     {
+        base.Start();
         ghost.SetActive(true);
         basket.SetActive(false);
     }
