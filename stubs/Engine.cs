@@ -58,19 +58,19 @@ namespace UnityEngine
         {
             Time.deltaTime = seconds;
             now += seconds;
-            foreach (var behaviour in Live().Where(b => !b.awoken))
+            foreach (var behaviour in Live<Behaviour>().Where(b => !b.awoken))
             {
                 behaviour.awoken = true;
                 Call(behaviour, "Awake");
             }
-            foreach (var behaviour in Live().Where(b => b.awoken && b.enabled && !b.started))
+            foreach (var behaviour in Live<Behaviour>().Where(b => b.awoken && b.enabled && !b.started))
             {
                 behaviour.started = true;
                 Call(behaviour, "Start");
             }
             foreach (var message in new[] { "FixedUpdate", "Update" })
             {
-                foreach (var behaviour in Live().Where(b => b.started && b.enabled))
+                foreach (var behaviour in Live<Behaviour>().Where(b => b.started && b.enabled))
                 {
                     Call(behaviour, message);
                 }
@@ -89,7 +89,8 @@ namespace UnityEngine
             doomed.Clear();
         }
 
-        static List<Behaviour> Live() => scene.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Behaviour>()).ToList();
+        // The components of type T on active GameObjects of the scene, as they are now.
+        internal static List<T> Live<T>() => scene.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
 
         static void Kill(Object o)
         {

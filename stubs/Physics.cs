@@ -6,8 +6,7 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public static Camera main => Engine.scene.Where(o => o.tag == "MainCamera" && o.activeInHierarchy)
-            .Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c is not null && c.enabled);
+        public static Camera main => Engine.Live<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera");
 
         // Screen x and y are world x and z offsets from the camera; the ray points straight down.
         public Ray ScreenPointToRay(Vector3 position) =>
@@ -38,7 +37,7 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
         {
             hit = default;
-            foreach (var collider in Engine.scene.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()))
+            foreach (var collider in Engine.Live<Collider>())
             {
                 if (collider.enabled && collider.Hit(ray, out var distance) && distance <= maxDistance && (hit.transform is null || distance < hit.distance))
                 {
