@@ -42,10 +42,10 @@ public class AnimalAI : MonoBehaviour
         // terrain much higher than 0 yields no hit.
         destination = new Vector3(newXPos, 0, newZPos);
 
-        // Signed differences: a target up to 5 units in the positive directions, or any distance
-        // in the negative ones, leaves the animal idle for this pick.
-        if (destination.x - transform.position.x < 5 &&
-            destination.z - transform.position.z < 5)
+        // A target within 5 units on both X and Z, in either direction, leaves the animal idle for
+        // this pick.
+        if (Mathf.Abs(destination.x - transform.position.x) < 5 &&
+            Mathf.Abs(destination.z - transform.position.z) < 5)
         {
             isWalking = false;
             return;

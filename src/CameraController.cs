@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Follows the player with a fixed offset, moving only once the player is at least
+/// Follows the player with a fixed offset, moving only once the offset target is at least
 /// movementThreshold away on X or Z.
 /// </summary>
 public class CameraController : MonoBehaviour
@@ -25,27 +25,27 @@ public class CameraController : MonoBehaviour
 
     void Update()
     {
+        var targetPos = offset + player.transform.position;
 
-        // Absolute distance per axis, measured between the camera and the player, not the offset
-        // target.
-        if (player.transform.position.x > transform.position.x)
+        // Absolute distance per axis, measured between the camera and its offset target.
+        if (targetPos.x > transform.position.x)
         {
-            xDistanceDeadZone = player.transform.position.x - transform.position.x;
+            xDistanceDeadZone = targetPos.x - transform.position.x;
         }
 
         else
         {
-            xDistanceDeadZone = transform.position.x - player.transform.position.x;
+            xDistanceDeadZone = transform.position.x - targetPos.x;
         }
 
 
-        if (player.transform.position.z > transform.position.z)
+        if (targetPos.z > transform.position.z)
         {
-            zDistanceDeadZone = player.transform.position.z - transform.position.z;
+            zDistanceDeadZone = targetPos.z - transform.position.z;
         }
         else
         {
-            zDistanceDeadZone = transform.position.z - player.transform.position.z;
+            zDistanceDeadZone = transform.position.z - targetPos.z;
         }
 
 
@@ -54,11 +54,9 @@ public class CameraController : MonoBehaviour
             // Used as the lerp factor; speed 50 at 60 fps gives about 0.83, and values of 1 or
             // more snap straight to the target.
             var dirToMove = speed * Time.deltaTime;
-            var targetPos = offset + player.transform.position;
 
-            // Compares the player to the camera itself, so with a nonzero offset this snap rarely
-            // fires.
-            if (Vector3.Distance(player.transform.position, transform.position) < 1.0f)
+            // Snaps once the camera is within 1 unit of its offset target.
+            if (Vector3.Distance(targetPos, transform.position) < 1.0f)
             {
                 transform.position = targetPos;
             }

@@ -119,6 +119,7 @@ namespace UnityEngine
         public static int Max(int a, int b) => Math.Max(a, b);
         public static float Max(float a, float b) => Math.Max(a, b);
         public static float Min(float a, float b) => Math.Min(a, b);
+        public static float Abs(float f) => Math.Abs(f);
     }
 
     public static class Random

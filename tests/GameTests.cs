@@ -128,6 +128,8 @@ public class GameTests
     public void AnimalsWanderWithinTheirRangesOrFollow()
     {
         var sheep = scene.sheep;
+        // A range to the west and south only, which the sheep must walk to as well.
+        sheep.maxXPos = sheep.maxZPos = -6;
         var start = sheep.transform.position;
         var agent = sheep.GetComponent<NavMeshAgent>();
         for (var i = 0; i < 60 && agent.remainingDistance < 1; i++) Run(1 / 60f);
@@ -150,7 +152,8 @@ public class GameTests
         var offset = scene.camera.transform.position - scene.player.transform.position;
         scene.player.transform.position += new Vector3(4, 0, 3);
         Run(1);
-        Near(scene.player.transform.position + offset, scene.camera.transform.position);
+        // Settles within movementThreshold (1) of its offset target on X and Z.
+        Near(scene.player.transform.position + offset, scene.camera.transform.position, 1);
     }
 
     [Fact]
