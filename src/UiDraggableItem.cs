@@ -104,13 +104,13 @@ public class UiDraggableItem : MonoBehaviour
                 // position.
                 if (hit.transform.gameObject.tag == "Item")
                 {
-                    var InteractableItem = hit.transform.gameObject.GetComponent<InteractableItem>();
-                    if (InteractableItem != null)
+                    var interactableItem = hit.transform.gameObject.GetComponent<InteractableItem>();
+                    if (interactableItem != null)
                     {
                         Debug.Log("i not null");
-                        if (InteractableItem.CanAcceptItem(this.currItem))
+                        if (interactableItem.CanAcceptItem(this.currItem))
                         {
-                            InteractableItem.TakeItem(currItem);
+                            interactableItem.TakeItem(currItem);
                         }
                     }
                 }
