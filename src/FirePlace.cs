@@ -82,7 +82,7 @@ public class FirePlace : InteractableItem
             fireLight.SetActive(true);
             // Ratio of capacity to current wood: 6 prefabs with 6 wood gives 1, with 3 gives 2,
             // with 2 gives 3. Truncated values outside 1..3 leave the particles as they are.
-            float intensity = ((float)wood.prefabs.Length / (float)wood.amount);
+            float intensity = (float)wood.prefabs.Length / wood.amount;
             Debug.Log((int)intensity);
 
             if ((int)intensity == 1)
@@ -148,11 +148,11 @@ public class FirePlace : InteractableItem
             return false;
         }
 
-        foreach (var ite in GameManager.instance.itemRegister)
+        foreach (var regItem in GameManager.instance.itemRegister)
         {
-            if (ite.Name == this.craftableName)
+            if (regItem.Name == this.craftableName)
             {
-                foreach (var recipeItem in ite.Recipe)
+                foreach (var recipeItem in regItem.Recipe)
                 {
                     Debug.Log(recipeItem);
 
