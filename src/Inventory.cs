@@ -36,15 +36,15 @@ public class Inventory : MonoBehaviour
     {
         var remaining = count;
         // Only the first matching stack is filled, adding units one at a time while weight allows.
-        foreach (var intItem in InventoryItems)
+        foreach (var invItem in InventoryItems)
         {
-            if (intItem.Name == name)
+            if (invItem.Name == name)
             {
                 for (int i = 0; i < count; i++)
                 {
-                    if (HasPlace(intItem.Weight))
+                    if (HasPlace(invItem.Weight))
                     {
-                        intItem.Stack++;
+                        invItem.Stack++;
                         remaining--;
                     }
                 }

@@ -66,8 +66,8 @@ public class InventoryManager : MonoBehaviour
                 {
                     foreach (var resource in item.Recipe)
                     {
-                        var par = resource.Split(':');
-                        this.PlayerInventory.RemoveItem(par[0], int.Parse(par[1]));
+                        var parts = resource.Split(':');
+                        this.PlayerInventory.RemoveItem(parts[0], int.Parse(parts[1]));
                     }
                     // The registry Stack is the output amount; units that do not fit are lost
                     // after the ingredients were removed.
