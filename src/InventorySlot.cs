@@ -42,7 +42,6 @@ public class InventorySlot : MonoBehaviour
 
 
         this.transform.gameObject.GetComponent<BoxCollider>().enabled = true;
-        this.transform.gameObject.GetComponent<BoxCollider>().enabled = true;
 
         this.transform.gameObject.GetComponent<UiDraggableItem>().enabled = true;
         // The drag component receives the item's prefab and placement flag, so dragging spawns
