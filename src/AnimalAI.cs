@@ -26,13 +26,13 @@ public class AnimalAI : MonoBehaviour
     {
         animator = GetComponentInChildren<Animator>();
         agent = GetComponent<NavMeshAgent>();
-        MoveSheep();
+        MoveAnimal();
         if (NavMesh.SamplePosition(destination, out hit, 1.0f, NavMesh.AllAreas)){
             destination = hit.position;
         }
     }
 
-    private void MoveSheep()
+    private void MoveAnimal()
     {
         // The offset is relative to the current position, so each pick is drawn from a box that
         // moves with the animal.
@@ -71,7 +71,7 @@ public class AnimalAI : MonoBehaviour
         }
         else if (agent.remainingDistance < 1)
         {
-            MoveSheep();
+            MoveAnimal();
             if (NavMesh.SamplePosition(destination, out hit, 1.0f, NavMesh.AllAreas)){
                 destination = hit.position;
             }
