@@ -51,9 +51,8 @@ public class CameraController : MonoBehaviour
 
         if (xDistanceDeadZone >= movementThreshold || zDistanceDeadZone >= movementThreshold)
         {
-            // Used as the lerp factor; speed 50 at 60 fps gives about 0.83, and values of 1 or
-            // more snap straight to the target.
-            var dirToMove = speed * Time.deltaTime;
+            // Speed 50 at 60 fps gives about 0.83; values of 1 or more snap straight to the target.
+            var lerpFactor = speed * Time.deltaTime;
 
             // Snaps once the camera is within 1 unit of its offset target.
             if (Vector3.Distance(targetPos, transform.position) < 1.0f)
@@ -63,7 +62,7 @@ public class CameraController : MonoBehaviour
             else
             {
                 transform.position =
-                    Vector3.Lerp(transform.position, targetPos, dirToMove);
+                    Vector3.Lerp(transform.position, targetPos, lerpFactor);
             }
         }
     }
